@@ -29,13 +29,12 @@ namespace Utility
             cmd.CommandText = "DELETE FROM " + table;
             GlobalFunctions.ExecuteNonQuery(cmd);
 
-            string sql = "INSERT INTO " + table + " (" + string.Join(",", columns) + ") VALUES (" +
-                         string.Join(",", columns.Select(c => ":P" + c)) + ")";
+            // One command serves every line: AddParameter gives the same names new values.
+            cmd.CommandText = "INSERT INTO " + table + " (" + string.Join(",", columns) + ") VALUES (" +
+                              string.Join(",", columns.Select(c => ":P" + c)) + ")";
             foreach (string line in lines.Where(l => l.Trim() != ""))
             {
                 string[] fields = line.Split(',');
-                cmd = GlobalFunctions.CreateCommand();
-                cmd.CommandText = sql;
                 for (int i = 0; i < columns.Length; i++)
                 {
                     GlobalFunctions.AddParameter(cmd, "P" + columns[i], i < fields.Length ? fields[i].Trim() : null);
