@@ -12,7 +12,7 @@ namespace Utility
     {
         /// <summary>
         /// Looks up the PAN for a registration number, returning an empty string when RegNo is
-        /// empty.
+        /// empty or no registration matches.
         /// </summary>
         public static string GetPan(string RegNo, string TYPE)
         {
@@ -33,8 +33,11 @@ namespace Utility
                 // The name must match the :PREG_NO placeholder in both queries.
                 AddParameter(cmd, "PREG_NO", RegNo);
                 DataTable dt = GetDataTable(cmd);
-                // Only the first row is read, so a matching registration must exist.
-                PAN = dt.Rows[0]["PAN"].ToString();
+                // Only the first row is read; with none, the PAN stays empty.
+                if (dt.Rows.Count != 0)
+                {
+                    PAN = dt.Rows[0]["PAN"].ToString();
+                }
             }
             return PAN;
         }

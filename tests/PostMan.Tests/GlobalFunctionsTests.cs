@@ -171,6 +171,7 @@ namespace PostMan.Tests
             Assert.Equal("AAAPK1111K", GlobalFunctions.GetPan("R1", "KYC"));
             Assert.Equal("AAAPD2222D", GlobalFunctions.GetPan("R1", "KDC"));
             Assert.Equal("", GlobalFunctions.GetPan("", "KYC"));
+            Assert.Equal("", GlobalFunctions.GetPan("R2", "KYC"));
         }
 
         [Fact]
