@@ -65,6 +65,7 @@ namespace Utility
             {
                 MessageBox.Show("Database Not Running");
                 Application.Exit();
+                return;
             }
             // Fills the record-count labels at startup. Every upload handler calls this again so
             // the counts stay current.
@@ -194,13 +195,12 @@ namespace Utility
             DateTime maxdate;
             DateTime mindate;
             DataTable mydt = GlobalFunctions.GetDataTable(cmd);
-            if (mydt.Rows.Count != 0)
+            // The aggregate always returns one row; with no dated rows its MAX is null.
+            if (mydt.Rows.Count != 0 && mydt.Rows[0]["maxdate"].ToString() != "")
             {
-                // Convert.ToDateTime uses the machine's current culture, so whether the first
-                // number is taken as the day or the month depends on regional settings. With no
-                // dated rows MAX returns null, and converting the empty string throws.
-                maxdate = Convert.ToDateTime(mydt.Rows[0]["maxdate"].ToString().Trim());
-                mindate = Convert.ToDateTime(mydt.Rows[0]["mindate"].ToString());
+                // Read day first, as the query writes them, whatever the machine's culture.
+                maxdate = DateTime.ParseExact(mydt.Rows[0]["maxdate"].ToString().Trim(), "dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture);
+                mindate = DateTime.ParseExact(mydt.Rows[0]["mindate"].ToString(), "dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture);
             }
             else
             {
@@ -217,9 +217,11 @@ namespace Utility
 
 
             cmd = GlobalFunctions.CreateCommand();
-            cmd.CommandText = "SELECT * from HOLDING_APIRECORD   ";
+            // The header row (WDATE 'Date') comes first; the loop below skips the first row.
+            cmd.CommandText = "SELECT * from HOLDING_APIRECORD order by decode(wdate,'Date',0,1)";
             DataTable dt = GlobalFunctions.GetDataTable(cmd);
-            if (dt.Rows.Count != 0)
+            // The header row alone has no record to write.
+            if (dt.Rows.Count > 1)
             {
                 cmd = GlobalFunctions.CreateCommand();
                 cmd.CommandText = "delete from HOLDING_APIRECORD_REPORT where trunc(ENTRYDATE)=trunc(sysdate)";
@@ -229,9 +231,8 @@ namespace Utility
                 string hdate = "";
                 int recordno = 1;
                 int reccount = 1;
-                // This needs at least three rows, or it throws. The member PAN is taken from the
-                // third row, not the first data row.
-                r.memberPan = dt.Rows[2]["MPAN"].ToString(); 
+                // The member PAN is taken from the first data row.
+                r.memberPan = dt.Rows[1]["MPAN"].ToString(); 
                 r.lastWeekDay = maxdate.ToString("dd-MM-yyyy");
                 r.weekDay =  mindate.ToString("dd-MM-yyyy");
                 foreach (DataRow drnew in dt.Rows)
@@ -273,9 +274,7 @@ namespace Utility
                 r.holdingData = "[" + data.Replace(":", ": ").Replace(",", ", ").Replace("{", "{ ").Replace("}", " }") + "]";
             }
 
-            finaldata = "{ \"memberPan\": \"" + r.memberPan +  "\", \"lastWeekDay\": \"" + r.lastWeekDay + "\", \"weekDay\": \"" + r.weekDay + "\",\"holdingData\": " + r.holdingData + "}";
-            // Every backslash is removed, including any escape JsonConvert placed inside a value.
-            finaldata = finaldata.Replace("\\","");
+            finaldata = "{ \"memberPan\": \"" + r.memberPan +  "\", \"lastWeekDay\": \"" + r.lastWeekDay + "\", \"weekDay\": \"" + r.weekDay + "\",\"holdingData\": " + (r.holdingData ?? "[]") + "}";
 
             string path = "Holding";
             bool exists = Directory.Exists(path);
@@ -474,10 +473,9 @@ namespace Utility
 
             bdata.BankBalanceData = "[" + data1 + "]";
 
-            // BankBalanceData is serialized as a string, which escapes its quotes. Removing the
-            // backslashes and the quotes around '{', '}', '[' and ']' turns
-            // "BankBalanceData":"[{\"IFSC\":..}]" into "BankBalanceData":[{"IFSC":..}].
-            finaldata = JsonConvert.SerializeObject(bdata).Replace("\\", "").Replace("\"{","{").Replace("}\"","}").Replace("\"[","[").Replace("]\"","]");
+            // BankBalanceData already holds the JSON array, so it goes in as it is, with the
+            // escapes JsonConvert placed inside its values: "BankBalanceData":[{"IFSC":..}].
+            finaldata = "{\"BankBalanceData\":" + bdata.BankBalanceData + "}";
             string path = "Bank";
             string UCC = string.Empty;
             string password = string.Empty;
@@ -498,6 +496,7 @@ namespace Utility
                     clientcode = split[1].ToString();
                 }
             }
+            sr.Close();
 
             string panno = "";
             cmd = null;

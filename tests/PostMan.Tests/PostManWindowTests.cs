@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
@@ -103,8 +104,8 @@ namespace PostMan.Tests
 
             Click("btnHoldingGenrate_Click");
 
-            // Member PAN from the third row read; week from the earliest to the latest date.
-            string name = "Holding/AAAPM2222B_HS_12112026_01.txt";
+            // Member PAN from the first record; week from the earliest to the latest date.
+            string name = "Holding/AAAPM1111A_HS_12112026_01.txt";
             JObject holding = JObject.Parse(File.ReadAllText(name));
             Assert.Equal(File.ReadAllText(name), Gunzip(name + ".gz"));
             Assert.Equal("11-12-2026", (string)holding["lastWeekDay"]);
@@ -113,6 +114,24 @@ namespace PostMan.Tests
             Assert.Equal(new[] { "1", "2" }, records.Select(r => (string)r["recId"]));
             Assert.Equal(new[] { "ABCPR1234K", "ABCPS1234L" }, records.Select(r => (string)r["pan"]));
             Assert.Equal("5", (string)records[1]["totalPldgQty"]);
+
+            // A single record, on a machine whose culture reads the month first.
+            Upload("holding.csv", "txtFilePath", "btnUpload_Click_1",
+                   "Date,Member PAN,Demat Account,Account Type,UCC,Client Name,Client PAN,ISIN,Security Type,Name of Commodity,Unit Type,Pledged Qty,Free Qty,Total Qty",
+                   "04-12-2026,AAAPM3333C,1203,Client,C3,Anil,ABCPA1234M,INE003A01016,Equity,,Shares,0,1,1");
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("en-US");
+            try
+            {
+                Click("btnHoldingGenrate_Click");
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
+            holding = JObject.Parse(File.ReadAllText("Holding/AAAPM3333C_HS_12042026_01.txt"));
+            Assert.Equal("04-12-2026", (string)holding["lastWeekDay"]);
+            Assert.Equal("ABCPA1234M", (string)((JArray)holding["holdingData"]).Single()["pan"]);
         }
 
         [Fact]
