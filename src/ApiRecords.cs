@@ -2,10 +2,6 @@ namespace Utility
 {
     // The JSON records of the exchange's reporting API that PostMan builds its files from.
 
-    public class HoldingResponseBody
-    {
-    }
-
     public class HoldingRecord
     {
         public string memberPan { get; set; }

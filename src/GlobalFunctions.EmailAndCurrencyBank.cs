@@ -21,7 +21,6 @@ namespace Utility
         {
             string getOldEmailId = string.Empty;
             IDbCommand cmdScr = null;
-            string processID = string.Empty;
             DataTable dt = null;
             cmdScr = CreateCommand();
             cmdScr.CommandText = "SELECT B.OLD_VALUE FROM MASTER_LOG A,MASTER_LOG_DETAIL B  WHERE A.LOG_TABLE_NAME ='KYC_MASTER' AND COL_NAME='EMAIL'  AND  B.LOG_ID=A.LOG_ID and A.CLIENT_CODE=:PREG AND B.OLD_VALUE !=B.NEW_VALUE";
@@ -45,9 +44,7 @@ namespace Utility
         /// </summary>
         public static void UpdateBankPriCurrency(string Ccode)
         {
-            string instrName = string.Empty;
             IDbCommand cmdScr = null;
-            string processID = string.Empty;
             DataTable dt = null;
             cmdScr = CreateCommand();
             cmdScr.CommandText = "SELECT * FROM CURR.BANKDETAILS WHERE CLIENTCODE=:PCLIENTCODE AND SLNO='1'";

@@ -865,8 +865,7 @@ namespace Utility
                         AddParameter(cmdPC, "PROC_AADHARNO2", dr["AADHAR"].ToString());
                         ExecuteNonQuery(cmdPC);
                     }
-                    int current = i;
-                    i = current + 1;
+                    i++;
                 }
 
             }
@@ -1117,11 +1116,8 @@ namespace Utility
                 string nomadd1 = "";
                 string nomadd2 = "";
                 string nomadd3 = "";
-                string nomcity = "";
-                string nomstate = "";
                 // The nominee address is split on commas into at most three lines. Further parts
-                // are dropped. nomcity and nomstate stay empty, and city and state come from their
-                // own columns instead.
+                // are dropped; city and state come from their own columns instead.
                 string nomadress = dtnominee.Rows[0]["NOM_ADDRESS"].ToString().Trim();
                 string[] gurname1 = nomadress.Split(',');
                 int allname = 0;
@@ -1288,7 +1284,6 @@ namespace Utility
 
                 DataTable dtRB = null;
                 IDbCommand cmdrb = CreateCommand();
-                cmdrb = CreateCommand();
                 // EDATE is selected as a literal but never read. CLIENTDETAIL gets its end date
                 // from the 31-12-2999 value further down.
                 sqlquery = "  SELECT A.CLIENT_CODE,A.CLIENTNAME,A.SEGMENT_TYPE, A.ENTRYDATETIME,B.RM_BACODE,B.RM_BACODE_PER,B.INTRO_CODE,B.INTRO_CODE_PER,A.MACHINEIP,A.ADD_USERID ,A.ENTRYDATETIME SDATE,'01MARCH2099' EDATE "
@@ -1388,9 +1383,7 @@ namespace Utility
 
 
                 IDbCommand cmdcl = null;
-                cmdcl = null;
                 DataTable dtaccfix = null;
-                cmdcl = CreateCommand();
                 cmdcl = CreateCommand();
                 sqlquery = "select * from ACCOUNTFIX ";
                 cmdcl.CommandText = sqlquery;

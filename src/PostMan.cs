@@ -102,7 +102,6 @@ namespace Utility
 
             byte[] compdata = System.Text.Encoding.UTF8.GetBytes(login_data);
             byte[] writeBinaryData = gzCompress.Compress(compdata);
-            string returndata = System.Text.Encoding.UTF8.GetString(writeBinaryData);
             string loginfile = lfile + ".gz";
             File.WriteAllBytes(path + "\\" + loginfile, writeBinaryData);
             MessageBox.Show("Login File Genrated");
@@ -182,7 +181,6 @@ namespace Utility
             string data = string.Empty;
             string finaldata = "";
             string comma = "";
-            HoldingResponseBody o = new HoldingResponseBody();
             HoldingData d = new HoldingData();
             HoldingRecord r = new HoldingRecord();
             IDbCommand cmd = null;
@@ -228,7 +226,6 @@ namespace Utility
                 GlobalFunctions.ExecuteNonQuery(cmd);
 
 
-                string hdate = "";
                 int recordno = 1;
                 int reccount = 1;
                 // The member PAN is taken from the first data row.
@@ -242,7 +239,6 @@ namespace Utility
                     if (recordno != 1)
                     {
 
-                        hdate = drnew["WDATE"].ToString();
                         // The same HoldingData instance is reused for every row. This works
                         // because each row is serialized before the next row overwrites the
                         // fields.
@@ -288,7 +284,6 @@ namespace Utility
             File.WriteAllText(path + "\\" + txtfile, finaldata);
             byte[] compdata = Encoding.UTF8.GetBytes(finaldata);
             byte[] writeBinaryData = gzCompress.Compress(compdata);
-                string returndata = System.Text.Encoding.UTF8.GetString(writeBinaryData);
             string gzipfile = txtfile + ".gz";
             File.WriteAllBytes(path+"\\"+gzipfile, writeBinaryData);
             MessageBox.Show("Holding File Genrated");
@@ -314,7 +309,7 @@ namespace Utility
 
             string sourcepath = txtCashEq.Text;
             FileInfo finfo = new FileInfo(sourcepath);
-            string fname = finfo.Name.ToString();
+            string fname = finfo.Name;
 
             // File.Copy without overwrite throws if the target exists, so any earlier copy is
             // removed first. File.Delete does nothing if the file is absent.
@@ -327,23 +322,6 @@ namespace Utility
 
         private void btnCashGenrate_Click(object sender, EventArgs e)
         {
-
-
-
-
-            string data = string.Empty;
-            string finaldata = "";
-            string comma = "";
-            HoldingData d = new HoldingData();
-            HoldingRecord r = new HoldingRecord();
-            DayOfWeek startOfWeek = DayOfWeek.Monday;
-            int diff = startOfWeek - DateTime.Now.DayOfWeek;
-            DayOfWeek endOfWeek = DayOfWeek.Saturday;
-            int diff2 = endOfWeek - DateTime.Now.DayOfWeek;
-            DateTime fdate = DateTime.Now.AddDays(-7 + diff2);
-            DateTime tdate = DateTime.Now.AddDays(-7 + diff);
-
-
             System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls12;
 
 
@@ -353,7 +331,7 @@ namespace Utility
             string sourcepath = "CASH";
             string uploadpath = txtCashEq.Text;
             FileInfo finfo = new FileInfo(uploadpath);
-            string fname = finfo.Name.ToString();
+            string fname = finfo.Name;
             string gzipfile = fname + ".gz";
  
 
@@ -477,10 +455,7 @@ namespace Utility
             // escapes JsonConvert placed inside its values: "BankBalanceData":[{"IFSC":..}].
             finaldata = "{\"BankBalanceData\":" + bdata.BankBalanceData + "}";
             string path = "Bank";
-            string UCC = string.Empty;
-            string password = string.Empty;
             string clientcode = string.Empty;
-            string memcode = string.Empty;
             string filename = string.Empty;
             string g = string.Empty;
             StreamReader sr = new StreamReader("ApiUser.ini");
@@ -493,7 +468,7 @@ namespace Utility
                 // Its second field is the client code. If no line qualifies, the code stays empty.
                 if (split.Length > 3)
                 {
-                    clientcode = split[1].ToString();
+                    clientcode = split[1];
                 }
             }
             sr.Close();
@@ -533,7 +508,6 @@ namespace Utility
 
             byte[] compdata = Encoding.UTF8.GetBytes(finaldata);
             byte[] writeBinaryData = gzCompress.Compress(compdata);
-            string returndata = System.Text.Encoding.UTF8.GetString(writeBinaryData);
             string gzipfile = filename + ".gz";
             File.WriteAllBytes(path + "\\" + gzipfile, writeBinaryData);
             MessageBox.Show("Bank File Genrated");
