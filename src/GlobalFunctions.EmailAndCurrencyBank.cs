@@ -19,7 +19,7 @@ namespace Utility
         /// </summary>
         public static string getOldEmailId(string Reg)
         {
-            string getOldEmailId = string.Empty;
+            string oldEmailId = string.Empty;
             IDbCommand cmdScr = null;
             DataTable dt = null;
             cmdScr = CreateCommand();
@@ -31,10 +31,10 @@ namespace Utility
                 foreach (DataRow dr in dt.Rows)
                 {
                     // Each row overwrites the previous one, so only the final row survives.
-                    getOldEmailId = dr["OLD_VALUE"].ToString();
+                    oldEmailId = dr["OLD_VALUE"].ToString();
                 }
             }
-            return getOldEmailId;
+            return oldEmailId;
         }
                
 

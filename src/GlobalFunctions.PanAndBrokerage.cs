@@ -50,8 +50,8 @@ namespace Utility
             if (data != "")
             {
                 double splbrok = System.Convert.ToDouble(data);
-                string a = splbrok.ToString();
-                string[] words = a.Split('.');
+                string rate = splbrok.ToString();
+                string[] words = rate.Split('.');
                 int spl = 0;
                 foreach (string word in words)
                 {

@@ -25,7 +25,7 @@ namespace Utility
         public static bool TransferToCapital(string ClientCode, string scode, string RegNo)
         {
 
-            bool a = false;
+            bool newParty = false;
 
             IDbCommand cmd = null;
             cmd = CreateCommand();
@@ -60,7 +60,7 @@ namespace Utility
                               + "  (SELECT  A.CODE||B.CODE CODE,  A.CODE SEG_CODE,A.DES SEG_DES,  B.CODE EXCH_CODE,B.DES EXCH_DES   FROM KYC_CODES A,KYC_CODES B WHERE   A.TYPE = '01' AND A.PCODE IS NULL  AND A.TYPE=B.TYPE AND A.CODE=B.PCODE) B   WHERE  A.CODE(+) = B.CODE   " +
                               " ORDER BY TO_NUMBER(B.SEG_CODE),TO_NUMBER(B.EXCH_CODE)";
 
-            string caset = string.Empty;
+            string cashtrade = string.Empty;
             string equitytrade = string.Empty;
             string curencytrade = string.Empty;
 
@@ -105,10 +105,10 @@ namespace Utility
                         activeflag = activeflag + dr["ACTIVE_FLAG"].ToString();
                         if (dr["ACTIVE_FLAG"].ToString() == "1")
                         {
-                            // caset, equitytrade and curencytrade become "Y" only when the BSE-CM,
-                            // BSE-F&O or BSE-CURR row is active. They later drive the CASH,
-                            // EQ_DERIVATIVES and CURR_DERIVATIVES flags.
-                            caset = "Y";
+                            // cashtrade, equitytrade and curencytrade become "Y" only when the
+                            // BSE-CM, BSE-F&O or BSE-CURR row is active. They later drive the
+                            // CASH, EQ_DERIVATIVES and CURR_DERIVATIVES flags.
+                            cashtrade = "Y";
                         }
 
                     }
@@ -195,12 +195,12 @@ namespace Utility
             DataTable dtB = GetDataTable(cmd);
 
             string sqlquery = string.Empty;
-            // The INSERT is prepared only for a party code not yet in PARTYMST. a is set only on
-            // this path, because the other branch returns. So every later "if (a)" block runs
-            // whenever execution gets past here.
+            // The INSERT is prepared only for a party code not yet in PARTYMST. newParty is set
+            // only on this path, because the other branch returns. So every later "if (newParty)"
+            // block runs whenever execution gets past here.
             if (dtB.Rows.Count <= 0)
             {
-                a = true;
+                newParty = true;
                 sqlquery = "INSERT INTO PARTYMST  (    " +
                            "ITAXNO,PAR_NAME,PAR_CODE,PAR_ADD1,PAR_ADD2,PAR_ADD3,PAR_ADD4,CITY,PINCODE,STATE,COUNTRY,    " +
                            "ALTNAME,FATHER_NAME,GENDER,MARITAL_STATUS,DOB,MAIDEN_NAME,NATIONALITY,MOTHER_NAME,    " +
@@ -247,22 +247,22 @@ namespace Utility
             // "A B C D" gives first "A", middle "B", last "D C " with a trailing space.
             // Consecutive spaces produce empty words that still count as positions.
             string brpfullname = drKyc["CLIENTNAME"].ToString().Trim();
-            string[] sr = brpfullname.Split(' ');
-            int kkk = 0;
-            foreach (string srr in sr)
+            string[] brpwords = brpfullname.Split(' ');
+            int brpwordno = 0;
+            foreach (string brpword in brpwords)
             {
-                kkk = 1 + kkk;
-                if (kkk == 1)
+                brpwordno = 1 + brpwordno;
+                if (brpwordno == 1)
                 {
-                    brpfirstname = srr;
+                    brpfirstname = brpword;
                 }
-                if (kkk == 2)
+                if (brpwordno == 2)
                 {
-                    brpmiddlename = srr;
+                    brpmiddlename = brpword;
                 }
-                if (kkk > 2)
+                if (brpwordno > 2)
                 {
-                    brplastname = srr + " " + brplastname;
+                    brplastname = brpword + " " + brplastname;
                 }
 
             }
@@ -275,7 +275,7 @@ namespace Utility
                 brpmiddlename = "";
             }
 
-            if (caset != "")
+            if (cashtrade != "")
             {
                 AddParameter(cmdPC, "PCASH", "Y");
             }
@@ -316,16 +316,16 @@ namespace Utility
             AddParameter(cmdPC, "PPAR_ADD2", GetDatabaseValue(drKyc["CADD2"], 46));
             // The third and fourth address lines are joined with a space into ADD3 without the
             // length limit used for lines 1 and 2. ADD4 is set to a single space.
-            string c3 = drKyc["CADD3"].ToString() + " " + drKyc["CADD4"].ToString();
+            string cadd34 = drKyc["CADD3"].ToString() + " " + drKyc["CADD4"].ToString();
 
-            AddParameter(cmdPC, "PPAR_ADD3", c3);
+            AddParameter(cmdPC, "PPAR_ADD3", cadd34);
             AddParameter(cmdPC, "PPAR_ADD4", " ");
 
             AddParameter(cmdPC, "PPAR_ADD11", GetDatabaseValue(drKyc["PADD"], 36));
             AddParameter(cmdPC, "PPAR_ADD21", GetDatabaseValue(drKyc["PADD2"], 36));
-            string c31 = drKyc["PADD3"].ToString() + " " + drKyc["PADD4"].ToString();
+            string padd34 = drKyc["PADD3"].ToString() + " " + drKyc["PADD4"].ToString();
 
-            AddParameter(cmdPC, "PPAR_ADD31", c31);
+            AddParameter(cmdPC, "PPAR_ADD31", padd34);
             AddParameter(cmdPC, "PPAR_ADD41", " ");
 
             AddParameter(cmdPC, "PPER_CITY", GetDatabaseValue(drKyc["PCITY"], 26));
@@ -340,8 +340,8 @@ namespace Utility
             // Convert.ToInt32 drops leading zeros, so a code such as "09" is stored as "9". An
             // empty or non-numeric code throws FormatException and stops the transfer before
             // PARTYMST is written.
-            int val = Convert.ToInt32(perstatecd);
-            string pers = val.ToString();
+            int perstateno = Convert.ToInt32(perstatecd);
+            string pers = perstateno.ToString();
             AddParameter(cmdPC, "PPER_UCCSTATECODE", pers);
 
             AddParameter(cmdPC, "PCITY", GetDatabaseValue(drKyc["CCITY"], 21));
@@ -539,12 +539,12 @@ namespace Utility
             // PHNOS holds the landline and MOBILE2 joined by a comma when both exist. When only
             // one exists, that one is used. STDCODE defaults to "091" whenever a number is stored
             // without an ISDSTD value.
-            string mlstr = "";
+            string phonenos = "";
             if (drKyc["MOBILE2"].ToString() != "")
             {
                 if (drKyc["PHONENO"].ToString() != "")
                 {
-                    mlstr = drKyc["PHONENO"].ToString() + "," + drKyc["MOBILE2"].ToString();
+                    phonenos = drKyc["PHONENO"].ToString() + "," + drKyc["MOBILE2"].ToString();
                     if (drKyc["ISDSTD"].ToString() != "")
                     {
                         AddParameter(cmdPC, "PSTDCODE", GetDatabaseValue(drKyc["ISDSTD"], 16));
@@ -556,7 +556,7 @@ namespace Utility
                 }
                 else
                 {
-                    mlstr = drKyc["MOBILE2"].ToString();
+                    phonenos = drKyc["MOBILE2"].ToString();
                     AddParameter(cmdPC, "PSTDCODE", "091");
                 }
             }
@@ -564,7 +564,7 @@ namespace Utility
             {
                 if (drKyc["PHONENO"].ToString() != "")
                 {
-                    mlstr = drKyc["PHONENO"].ToString();
+                    phonenos = drKyc["PHONENO"].ToString();
                     if (drKyc["ISDSTD"].ToString() != "")
                     {
                         AddParameter(cmdPC, "PSTDCODE", GetDatabaseValue(drKyc["ISDSTD"], 16));
@@ -582,7 +582,7 @@ namespace Utility
             }
 
 
-            AddParameter(cmdPC, "PPHNOS", mlstr);
+            AddParameter(cmdPC, "PPHNOS", phonenos);
             AddParameter(cmdPC, "PEMAILNO", GetDatabaseValue(drKyc["EMAIL"], 151));
             AddParameter(cmdPC, "PSLB", "N");
             AddParameter(cmdPC, "PDEBT", "N");
@@ -669,8 +669,8 @@ namespace Utility
             AddParameter(cmdPC, "PBANKADD11", Mid(dptype, 0, 70));
             if (Mid(dptype, 70, 70) == "")
             {
-                string memupdate = drKyc["BANKCITY1"].ToString() + " " + drKyc["BANKSTATE1"].ToString();
-                AddParameter(cmdPC, "PBANKADD12", memupdate);
+                string bankcitystate = drKyc["BANKCITY1"].ToString() + " " + drKyc["BANKSTATE1"].ToString();
+                AddParameter(cmdPC, "PBANKADD12", bankcitystate);
             }
             else
             {
@@ -686,7 +686,7 @@ namespace Utility
 
 
             string tradingmode = string.Empty;
-            string TRD_NOW = string.Empty;
+            string clientloginmode = string.Empty;
 
             // Any of the ODIN, IBT, mobile or NOW flags makes the client OnLine. CLIENT_LOGIN_MODE
             // becomes "NOW" only when TRD_NOW is set.
@@ -694,7 +694,7 @@ namespace Utility
             {
                 if (drKyc["TRD_NOW"].ToString() == "Y")
                 {
-                    TRD_NOW = "NOW";
+                    clientloginmode = "NOW";
                 }
 
                 tradingmode = "OnLine";
@@ -717,7 +717,7 @@ namespace Utility
             string TRD_NOWOFFLINE = string.Empty;
             string TRD_ODIN = string.Empty;
             string TRD_OFFLINE = string.Empty;
-            string TRD_NOW1 = string.Empty;
+            string TRD_NOW = string.Empty;
 
 
 
@@ -735,7 +735,7 @@ namespace Utility
             }
             if (drKyc["TRD_NOW"].ToString() == "Y")
             {
-                TRD_NOW1 = "Y";
+                TRD_NOW = "Y";
             }
 
 
@@ -745,7 +745,7 @@ namespace Utility
             }
             if (drKyc["TRD_NOW"].ToString() == "Y")
             {
-                TRD_NOW1 = "Y";
+                TRD_NOW = "Y";
             }
             if (drKyc["TRD_NOWOFFLINE"].ToString() == "Y")
             {
@@ -761,7 +761,7 @@ namespace Utility
 
 
 
-            AddParameter(cmdPC, "PCLIENT_LOGIN_MODE", TRD_NOW);
+            AddParameter(cmdPC, "PCLIENT_LOGIN_MODE", clientloginmode);
             AddParameter(cmdPC, "PTRADING_MODE", tradingmode);
 
 
@@ -771,8 +771,8 @@ namespace Utility
 
             // CSTATE is cast straight to int with no null check. A null state throws
             // InvalidCastException and an empty one throws FormatException before the INSERT runs.
-            int vall = Convert.ToInt32(drKyc["CSTATE"]);
-            string CSTATE = vall.ToString();
+            int cstateno = Convert.ToInt32(drKyc["CSTATE"]);
+            string CSTATE = cstateno.ToString();
             AddParameter(cmdPC, "PUCCSTATECODE", CSTATE);
             AddParameter(cmdPC, "PUCCCITYSTATE", GetUCCStateCode(GetDatabaseValue(drKyc["PCITY"], 21), GetDatabaseValue(drKyc["PSTATE"], 36, StaticDataType.State).ToUpper()));
 
@@ -910,14 +910,14 @@ namespace Utility
             }
             // A running account is settled Monthly, otherwise Quarterly. The value goes only to
             // updateUSERDEF.
-            string monval = "";
+            string settlement = "";
             if (drKyc["RUNNING_AC"].ToString() == "Y")
             {
-                monval = "Monthly";
+                settlement = "Monthly";
             }
             else
             {
-                monval = "Quarterly";
+                settlement = "Quarterly";
             }
 
             string aadharcon = "";
@@ -933,7 +933,7 @@ namespace Utility
             {
                 aadharcon = "Y";
             }
-            updateUSERDEF(ClientCode, TRD_IBT, TRD_NOWOFFLINE, TRD_NOW1, TRD_ODIN, TRD_MOBILE, TRD_OFFLINE, monval, aadharcon);
+            updateUSERDEF(ClientCode, TRD_IBT, TRD_NOWOFFLINE, TRD_NOW, TRD_ODIN, TRD_MOBILE, TRD_OFFLINE, settlement, aadharcon);
             // The same command serves either INSERT or UPDATE of PERSONAL_DETAIL, depending on
             // whether the code already has a row. Both statements use the same parameter names, so
             // the binding below works for either.
@@ -1039,47 +1039,47 @@ namespace Utility
 
             if (dtnominee.Rows.Count > 0)
             {
-                string s13 = string.Empty;
+                string nomquery = string.Empty;
 
                 IDbCommand cmd1 = CreateCommand();
                 // NOMINEE_DETAIL is inserted without an existence check. Running this again for
                 // the same code adds another row, unless a key on CODE rejects it.
-                s13 = "INSERT INTO NOMINEE_DETAIL (CODE,NOM_FNAME,NOM_MNAME,NOM_LNAME,NOM_RELATIONSHIP,NOM_PANNO,NOM_DOB,NOM_ADD1,NOM_ADD2,NOM_ADD3,NOM_CITY,NOM_STATE,NOM_COUNTRY, \r\n";
-                s13 += "NOM_PINCODE,NOM_PHNOS,NOM_GUR_FNAME,NOM_GUR_MNAME,NOM_GUR_LNAME,NOM_GUR_FHNAME,NOM_GUR_RELATIONSHIP,NOM_GUR_PANNO, \r\n";
-                s13 += "NOM_GUR_ADD1,NOM_GUR_ADD2,NOM_GUR_ADD3,NOM_GUR_CITY,NOM_GUR_STATE,NOM_GUR_COUNTRY,NOM_GUR_PINCODE,NOM_GUR_PHNOS) VALUES \r\n";
-                s13 += "(:PCODE,:PNOM_FNAME,:PNOM_MNAME,:PNOM_LNAME,:PNOM_RELATIONSHIP,:PNOM_PANNO,:PNOM_DOB,:PNOM_ADD1,:PNOM_ADD2,:PNOM_ADD3,:PNOM_CITY,:PNOM_STATE,:PNOM_COUNTRY, \r\n";
-                s13 += ":PNOM_PINCODE,:PNOM_PHNOS,:PNOM_GUR_FNAME,:PNOM_GUR_MNAME,:PNOM_GUR_LNAME,:PNOM_GUR_FHNAME,:PNOM_GUR_RELATIONSHIP,:PNOM_GUR_PANNO, \r\n";
-                s13 += ":PNOM_GUR_ADD1,:PNOM_GUR_ADD2,:PNOM_GUR_ADD3,:PNOM_GUR_CITY,:PNOM_GUR_STATE,:PNOM_GUR_COUNTRY,:PNOM_GUR_PINCODE,:PNOM_GUR_PHNOS) \r\n";
-                cmd1.CommandText = s13;
-                string stmp1 = "";
-                string stmp2 = "";
-                string stmp3 = "";
+                nomquery = "INSERT INTO NOMINEE_DETAIL (CODE,NOM_FNAME,NOM_MNAME,NOM_LNAME,NOM_RELATIONSHIP,NOM_PANNO,NOM_DOB,NOM_ADD1,NOM_ADD2,NOM_ADD3,NOM_CITY,NOM_STATE,NOM_COUNTRY, \r\n";
+                nomquery += "NOM_PINCODE,NOM_PHNOS,NOM_GUR_FNAME,NOM_GUR_MNAME,NOM_GUR_LNAME,NOM_GUR_FHNAME,NOM_GUR_RELATIONSHIP,NOM_GUR_PANNO, \r\n";
+                nomquery += "NOM_GUR_ADD1,NOM_GUR_ADD2,NOM_GUR_ADD3,NOM_GUR_CITY,NOM_GUR_STATE,NOM_GUR_COUNTRY,NOM_GUR_PINCODE,NOM_GUR_PHNOS) VALUES \r\n";
+                nomquery += "(:PCODE,:PNOM_FNAME,:PNOM_MNAME,:PNOM_LNAME,:PNOM_RELATIONSHIP,:PNOM_PANNO,:PNOM_DOB,:PNOM_ADD1,:PNOM_ADD2,:PNOM_ADD3,:PNOM_CITY,:PNOM_STATE,:PNOM_COUNTRY, \r\n";
+                nomquery += ":PNOM_PINCODE,:PNOM_PHNOS,:PNOM_GUR_FNAME,:PNOM_GUR_MNAME,:PNOM_GUR_LNAME,:PNOM_GUR_FHNAME,:PNOM_GUR_RELATIONSHIP,:PNOM_GUR_PANNO, \r\n";
+                nomquery += ":PNOM_GUR_ADD1,:PNOM_GUR_ADD2,:PNOM_GUR_ADD3,:PNOM_GUR_CITY,:PNOM_GUR_STATE,:PNOM_GUR_COUNTRY,:PNOM_GUR_PINCODE,:PNOM_GUR_PHNOS) \r\n";
+                cmd1.CommandText = nomquery;
+                string nomfirst = "";
+                string nommiddle = "";
+                string nomlast = "";
                 // The nominee name is split differently from the client name. For each of the
                 // first two words, the else branch moves the middle name into the last name and
                 // clears it. Example: "A B C" gives first "A", middle "", last "C B". A single
                 // word leaves middle and last empty.
-                string Fullname = dtnominee.Rows[0]["NOM_NAME"].ToString().Trim();
-                string[] str2 = Fullname.Split(' ');
-                int kk = 0;
-                foreach (string nomname in str2)
+                string nomfullname = dtnominee.Rows[0]["NOM_NAME"].ToString().Trim();
+                string[] nomwords = nomfullname.Split(' ');
+                int nomwordno = 0;
+                foreach (string nomword in nomwords)
                 {
-                    kk = 1 + kk;
-                    if (kk == 1)
+                    nomwordno = 1 + nomwordno;
+                    if (nomwordno == 1)
                     {
-                        stmp1 = nomname;
+                        nomfirst = nomword;
                     }
-                    if (kk == 2)
+                    if (nomwordno == 2)
                     {
-                        stmp2 = nomname;
+                        nommiddle = nomword;
                     }
-                    if (kk > 2)
+                    if (nomwordno > 2)
                     {
-                        stmp3 = nomname + " " + stmp3;
+                        nomlast = nomword + " " + nomlast;
                     }
                     else
                     {
-                        stmp3 = stmp2;
-                        stmp2 = "";
+                        nomlast = nommiddle;
+                        nommiddle = "";
                     }
                 }
 
@@ -1090,19 +1090,19 @@ namespace Utility
                 // gives first "X" and last "Y".
                 string Fullnamegur = dtnominee.Rows[0]["GRDN_NAME"].ToString().Trim();
                 string[] str2gur = Fullnamegur.Split(' ');
-                int kkgur = 0;
+                int gurwordno = 0;
                 foreach (string gurname in str2gur)
                 {
-                    kkgur = 1 + kkgur;
-                    if (kkgur == 1)
+                    gurwordno = 1 + gurwordno;
+                    if (gurwordno == 1)
                     {
                         gur1 = gurname;
                     }
-                    if (kkgur == 2)
+                    if (gurwordno == 2)
                     {
                         gur2 = gurname;
                     }
-                    if (kkgur > 2)
+                    if (gurwordno > 2)
                     {
                         gur3 = gurname + " " + gur3;
                     }
@@ -1119,30 +1119,30 @@ namespace Utility
                 // The nominee address is split on commas into at most three lines. Further parts
                 // are dropped; city and state come from their own columns instead.
                 string nomadress = dtnominee.Rows[0]["NOM_ADDRESS"].ToString().Trim();
-                string[] gurname1 = nomadress.Split(',');
-                int allname = 0;
-                foreach (string gullname in gurname1)
+                string[] nomaddparts = nomadress.Split(',');
+                int nomaddno = 0;
+                foreach (string nomaddpart in nomaddparts)
                 {
-                    allname = 1 + allname;
-                    if (allname == 1)
+                    nomaddno = 1 + nomaddno;
+                    if (nomaddno == 1)
                     {
-                        nomadd1 = gullname;
+                        nomadd1 = nomaddpart;
                     }
-                    if (allname == 2)
+                    if (nomaddno == 2)
                     {
-                        nomadd2 = gullname;
+                        nomadd2 = nomaddpart;
                     }
-                    if (allname == 3)
+                    if (nomaddno == 3)
                     {
-                        nomadd3 = gullname;
+                        nomadd3 = nomaddpart;
                     }
 
                 }
 
                 AddParameter(cmd1, "PCODE", GetDatabaseValue(drKyc["CLIENT_CODE"], 13));
-                AddParameter(cmd1, "PNOM_FNAME", stmp1);
-                AddParameter(cmd1, "PNOM_MNAME", stmp2);
-                AddParameter(cmd1, "PNOM_LNAME", stmp3);
+                AddParameter(cmd1, "PNOM_FNAME", nomfirst);
+                AddParameter(cmd1, "PNOM_MNAME", nommiddle);
+                AddParameter(cmd1, "PNOM_LNAME", nomlast);
                 AddParameter(cmd1, "PNOM_RELATIONSHIP", GetDatabaseValue(dtnominee.Rows[0]["NOM_RELATIONS"], 21));
                 AddParameter(cmd1, "PNOM_PANNO", GetDatabaseValue(dtnominee.Rows[0]["NOM_PAN"], 21));
                 dptype = null;
@@ -1173,31 +1173,31 @@ namespace Utility
                 string gurnomstate = "";
                 // The guardian address uses comma-separated parts 1-3 as lines, part 4 as city and
                 // part 5 as state. Parts after the fifth are dropped.
-                string gulnomadress = dtnominee.Rows[0]["GRDN_ADDRESS"].ToString().Trim();
-                string[] Fulladdnamegur = gulnomadress.Split(',');
-                int allgurname = 0;
-                foreach (string nomgullname in Fulladdnamegur)
+                string guradress = dtnominee.Rows[0]["GRDN_ADDRESS"].ToString().Trim();
+                string[] guraddparts = guradress.Split(',');
+                int guraddno = 0;
+                foreach (string guraddpart in guraddparts)
                 {
-                    allgurname = 1 + allgurname;
-                    if (allgurname == 1)
+                    guraddno = 1 + guraddno;
+                    if (guraddno == 1)
                     {
-                        gurnomadd1 = nomgullname;
+                        gurnomadd1 = guraddpart;
                     }
-                    if (allgurname == 2)
+                    if (guraddno == 2)
                     {
-                        gurnomadd2 = nomgullname;
+                        gurnomadd2 = guraddpart;
                     }
-                    if (allgurname == 3)
+                    if (guraddno == 3)
                     {
-                        gurnomadd3 = nomgullname;
+                        gurnomadd3 = guraddpart;
                     }
-                    if (allgurname == 4)
+                    if (guraddno == 4)
                     {
-                        gurnomcity = nomgullname;
+                        gurnomcity = guraddpart;
                     }
-                    if (allgurname == 5)
+                    if (guraddno == 5)
                     {
-                        gurnomstate = nomgullname;
+                        gurnomstate = guraddpart;
                     }
                 }
                 AddParameter(cmd1, "PNOM_GUR_ADD1", gurnomadd1);
@@ -1217,7 +1217,7 @@ namespace Utility
 
             // Runs for every transfer that reaches this point, because an existing party has
             // already returned.
-            if (a)
+            if (newParty)
             {
                 dptype = null;
                 sqlquery = null;
@@ -1478,30 +1478,30 @@ namespace Utility
                 dtBrok = GetDataTable(cmdBrok);
                 if (dtBrok.Rows.Count != 0)
                 {
-                    string ba = "";
-                    string ca = "";
-                    string da = "";
-                    // The ba, ca and da markers make sure each brokerage update runs at most once,
-                    // even when several exchanges share a segment. Commodity rates are passed with
-                    // the equity-derivative update because commodity segments are excluded from
-                    // this query.
+                    string eqdone = "";
+                    string eqfodone = "";
+                    string currdone = "";
+                    // The eqdone, eqfodone and currdone markers make sure each brokerage update
+                    // runs at most once, even when several exchanges share a segment. Commodity
+                    // rates are passed with the equity-derivative update because commodity
+                    // segments are excluded from this query.
                     foreach (DataRow dr in dtBrok.Rows)
                     {
-                        if (dr[0].ToString() == "EQ" && ba == "")
+                        if (dr[0].ToString() == "EQ" && eqdone == "")
                         {
-                            ba = "EQ";
+                            eqdone = "EQ";
                             updateEquityBrokrage(ClientCode, StringtoInt(drKyc["BROK_EQNN_FIX"].ToString()), StringtoInt(drKyc["BROK_EQNN_MIN"].ToString()), StringtoInt(drKyc["BROK_EQDL_FIX"].ToString()), StringtoInt(drKyc["BROK_EQDL_MIN"].ToString()));
                         }
-                        if (dr[0].ToString() == "EQFO" && ca == "")
+                        if (dr[0].ToString() == "EQFO" && eqfodone == "")
                         {
-                            ca = "EQFO";
+                            eqfodone = "EQFO";
 
                             updateEquityDerivativeBrokrage(ClientCode, StringtoInt(drKyc["BROK_FOFUT_FIX"].ToString()), StringtoInt(drKyc["BROK_FOFUT_MIN"].ToString()), StringtoInt(drKyc["EqtyFurLot"].ToString()), StringtoInt(drKyc["BROK_FOOPT_FIX"].ToString()), StringtoInt(drKyc["BROK_FOOPT_MIN"].ToString()), StringtoInt(drKyc["EqtyOptLot"].ToString()),
                                                                             StringtoInt(drKyc["BROK_COMFU_PER"].ToString()), StringtoInt(drKyc["BROK_COMFUT_MIN"].ToString()), StringtoInt(drKyc["BROK_COMFU_LOT"].ToString()), StringtoInt(drKyc["BROK_COMOPT_PER"].ToString()), StringtoInt(drKyc["BROK_COMOPT_MIN"].ToString()), StringtoInt(drKyc["BROK_COMOPT_LOT"].ToString()));
                         }
-                        if (dr[0].ToString() == "CURR" && da == "")
+                        if (dr[0].ToString() == "CURR" && currdone == "")
                         {
-                            da = "CURR";
+                            currdone = "CURR";
                             updateCurrencyBrokrage(ClientCode, StringtoInt(drKyc["BROK_CDFUT_FIX"].ToString()), StringtoInt(drKyc["BROK_CDFUT_MIN"].ToString()), StringtoInt(drKyc["CurryLot"].ToString()), StringtoInt(drKyc["BROK_CDOPT_FIX"].ToString()), StringtoInt(drKyc["BROK_CDOPT_MIN"].ToString()), StringtoInt(drKyc["CurryOptLot"].ToString()));
 
                         }

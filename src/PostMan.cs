@@ -192,13 +192,13 @@ namespace Utility
             cmd.CommandText = " select   to_char(max(to_date(wdate,'dd-MM-yyyy')),'dd/mm/yyyy') maxdate,to_char(min(to_date(wdate,'dd-MM-yyyy')),'dd/mm/yyyy') mindate  from  HOLDING_APIRECORD where wdate!='Date'";
             DateTime maxdate;
             DateTime mindate;
-            DataTable mydt = GlobalFunctions.GetDataTable(cmd);
+            DataTable weekdt = GlobalFunctions.GetDataTable(cmd);
             // The aggregate always returns one row; with no dated rows its MAX is null.
-            if (mydt.Rows.Count != 0 && mydt.Rows[0]["maxdate"].ToString() != "")
+            if (weekdt.Rows.Count != 0 && weekdt.Rows[0]["maxdate"].ToString() != "")
             {
                 // Read day first, as the query writes them, whatever the machine's culture.
-                maxdate = DateTime.ParseExact(mydt.Rows[0]["maxdate"].ToString().Trim(), "dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture);
-                mindate = DateTime.ParseExact(mydt.Rows[0]["mindate"].ToString(), "dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture);
+                maxdate = DateTime.ParseExact(weekdt.Rows[0]["maxdate"].ToString().Trim(), "dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture);
+                mindate = DateTime.ParseExact(weekdt.Rows[0]["mindate"].ToString(), "dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture);
             }
             else
             {
@@ -337,16 +337,16 @@ namespace Utility
 
             File.Delete(sourcepath + "\\" + gzipfile);
 
-            CompressStringToFile(sourcepath + "\\" + fname, sourcepath + "\\" + gzipfile);
+            CompressFile(sourcepath + "\\" + fname, sourcepath + "\\" + gzipfile);
             MessageBox.Show("Cash File Genrated");
         }
 
 
         /// <summary>
-        /// Despite the name, this gzips a file to another file in 1 KB chunks. File.Create
-        /// truncates any existing destination.
+        /// Gzips a file to another file in 1 KB chunks. File.Create truncates any existing
+        /// destination.
         /// </summary>
-        public void CompressStringToFile(string sourceFile, string destinationFile)
+        public void CompressFile(string sourceFile, string destinationFile)
         {
 
             using (FileStream streamToReadFrom = File.OpenRead(sourceFile))
@@ -403,21 +403,21 @@ namespace Utility
 
             cmd = GlobalFunctions.CreateCommand();
             cmd.CommandText = "SELECT * from EODBALANCE_UPLOAD where IFSC='IFSC' ";
-            DataTable prasdt = GlobalFunctions.GetDataTable(cmd);
+            DataTable headerdt = GlobalFunctions.GetDataTable(cmd);
             // The header row's DAY1..DAY6 cells hold the day labels. They become the JSON keys,
             // and DAY6 also names the file. Without a header row, data1 stays empty, so the output
             // has "[]" and the file name has nothing after _BA_.
-            if (prasdt.Rows.Count != 0)
+            if (headerdt.Rows.Count != 0)
             {
                 int reccount = 0;
-                bd.DayN1 = prasdt.Rows[0]["DAY1"].ToString();
-                bd.DayN2 = prasdt.Rows[0]["DAY2"].ToString();
-                bd.DayN3 = prasdt.Rows[0]["DAY3"].ToString();
-                bd.DayN4 = prasdt.Rows[0]["DAY4"].ToString();
-                bd.DayN5 = prasdt.Rows[0]["DAY5"].ToString();
-                bd.DayN6 = prasdt.Rows[0]["DAY6"].ToString();
+                bd.DayN1 = headerdt.Rows[0]["DAY1"].ToString();
+                bd.DayN2 = headerdt.Rows[0]["DAY2"].ToString();
+                bd.DayN3 = headerdt.Rows[0]["DAY3"].ToString();
+                bd.DayN4 = headerdt.Rows[0]["DAY4"].ToString();
+                bd.DayN5 = headerdt.Rows[0]["DAY5"].ToString();
+                bd.DayN6 = headerdt.Rows[0]["DAY6"].ToString();
 
-                mainday = prasdt.Rows[0]["DAY6"].ToString();
+                mainday = headerdt.Rows[0]["DAY6"].ToString();
                 cmd = null;
                 cmd = GlobalFunctions.CreateCommand();
                 cmd.CommandText = "SELECT * from EODBALANCE_UPLOAD where IFSC!='IFSC' ";
@@ -457,12 +457,12 @@ namespace Utility
             string path = "Bank";
             string clientcode = string.Empty;
             string filename = string.Empty;
-            string g = string.Empty;
+            string line = string.Empty;
             StreamReader sr = new StreamReader("ApiUser.ini");
             while (!sr.EndOfStream)
             {
-                g = sr.ReadLine();
-                String[] split = g.Split(new Char[] { '|' });
+                line = sr.ReadLine();
+                String[] split = line.Split(new Char[] { '|' });
 
                 // Only lines with more than three '|' fields count, and the last such line wins.
                 // Its second field is the client code. If no line qualifies, the code stays empty.
